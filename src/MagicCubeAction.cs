@@ -39,11 +39,11 @@ public class MagicCubeAction : MonoBehaviour
 
         while (true)
         {
+            time += Time.deltaTime;
             // The interpolation factor is time divided by the 0.5 s fall duration. CommonBasicCube
             // is told only after the last step.
             Vector3 newPos = Vector3.Lerp(startPos, endPos, time / 0.5f);
             transform.position = newPos;
-            time += Time.deltaTime;
             if (time >= 0.5f)
             {
                 GetComponent<CommonBasicCube>().OnCubeTransformChange();
