@@ -50,6 +50,30 @@ public abstract class Level
         return camera;
     }
 
+    /// <summary>An orthographic main camera looking straight down: screen x is world x, screen y world z.</summary>
+    protected static Camera TopCamera()
+    {
+        Camera camera = IsoCamera();
+        camera.transform.position = new Vector3(0, 10, 0);
+        camera.transform.rotation = Quaternion.Euler(90, 0, 0);
+        return camera;
+    }
+
+    /// <summary>Presses on the object, moves the pointer by each world offset from it a frame at a time,
+    /// and lets go.</summary>
+    protected static void Drag(GameObject obj, params Vector3[] offsets)
+    {
+        Vector3 start = obj.transform.position;
+        Host.PointerDown(obj, Screen(start));
+        foreach (Vector3 offset in offsets)
+        {
+            Host.PointerMove(Screen(start + offset));
+            Host.Step();
+        }
+        Host.PointerUp(obj);
+        Host.Step();
+    }
+
     protected static GameObject Prefab(string name)
     {
         GameObject obj = new GameObject(name);

@@ -125,18 +125,20 @@ namespace UnityEngine
         {
             get
             {
-                Vector3 right = this * Vector3.right, up = this * Vector3.up, forward = this * Vector3.forward;
-                // Matrix columns are the turned axes: m12 = forward.y, m02 = forward.x, m22 = forward.z.
-                double ex = Math.Asin(Math.Clamp(-forward.y, -1, 1));
+                // Elements of the rotation matrix, in double so that whole angles read back whole.
+                double m00 = 1 - 2.0 * (y * y + z * z), m02 = 2.0 * (x * z + w * y), m10 = 2.0 * (x * y + w * z);
+                double m11 = 1 - 2.0 * (x * x + z * z), m12 = 2.0 * (y * z - w * x), m20 = 2.0 * (x * z - w * y);
+                double m22 = 1 - 2.0 * (x * x + y * y);
+                double ex = Math.Asin(Math.Clamp(-m12, -1, 1));
                 double ey, ez;
-                if (Math.Abs(forward.y) < 0.999999)
+                if (Math.Abs(m12) < 0.999999)
                 {
-                    ey = Math.Atan2(forward.x, forward.z);
-                    ez = Math.Atan2(right.y, up.y);
+                    ey = Math.Atan2(m02, m22);
+                    ez = Math.Atan2(m10, m11);
                 }
                 else
                 {
-                    ey = Math.Atan2(-right.z, right.x);
+                    ey = Math.Atan2(-m20, m00);
                     ez = 0;
                 }
                 return new Vector3(Degrees360(ex), Degrees360(ey), Degrees360(ez));
