@@ -153,10 +153,10 @@ public class ButtonTests : Level
         Host.Step();
         Assert.False(step.enabled);
         Host.Run(1.5f);
-        Near(360 - 40 * 1.25f, stairs.transform.eulerAngles.z, 2);
+        Near(360 - 40 * 1.25f, stairs.transform.rotation.eulerAngles.z, 2);
         Assert.Equal("Untagged", step.tag);
         Host.Run(1.2f);
-        Near(270, stairs.transform.eulerAngles.z);
+        Near(270, stairs.transform.rotation.eulerAngles.z);
         Assert.Equal("RoadCube", step.tag);
         Assert.True(step.enabled);
     }

@@ -133,7 +133,7 @@ public class EndTests : Level
 
         Host.Run(1);
         Assert.Same(deck.transform, player.transform.parent);
-        Near(270, player.transform.eulerAngles.y);
+        Near(270, player.transform.rotation.eulerAngles.y);
         Host.Run(4.25f);
         Near(new Vector3(0, 1, -8.5f), deck.transform.position, 0.1f);
         Host.Run(4.3f);
@@ -142,6 +142,6 @@ public class EndTests : Level
         Assert.Same(board.destParent.transform, hat.transform.parent);
         Near(hat.getFaceCenter() + CommonUtil.upDelta, player.transform.position);
         Assert.Null(player.transform.parent);
-        Near(180, player.transform.eulerAngles.y);
+        Near(180, player.transform.rotation.eulerAngles.y);
     }
 }

@@ -97,12 +97,19 @@ public abstract class Level
         return obj.AddComponent<CommonBasicCube>();
     }
 
-    /// <summary>"公主" with PlayerControl, GameLogic and an Animator, standing on the tile.</summary>
-    protected static PlayerControl Heroine(Component onTile)
+    /// <summary>"公主" with a small box, a Rigidbody and an Animator.</summary>
+    static GameObject HeroineBody()
     {
         GameObject obj = Body("公主", 0, 0, 0, true);
         obj.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
         obj.AddComponent<Animator>();
+        return obj;
+    }
+
+    /// <summary>"公主" with PlayerControl, GameLogic and an Animator, standing on the tile.</summary>
+    protected static PlayerControl Heroine(Component onTile)
+    {
+        GameObject obj = HeroineBody();
         PlayerControl player = obj.AddComponent<PlayerControl>();
         player.currentCube = onTile.gameObject;
         obj.AddComponent<GameLogic>().player = obj;
@@ -112,10 +119,7 @@ public abstract class Level
     /// <summary>"公主" with CommonPlayerControl and an Animator, standing on the tile.</summary>
     protected static CommonPlayerControl CommonHeroine(Component onTile)
     {
-        GameObject obj = Body("公主", 0, 0, 0, true);
-        obj.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
-        obj.AddComponent<Animator>();
-        CommonPlayerControl player = obj.AddComponent<CommonPlayerControl>();
+        CommonPlayerControl player = HeroineBody().AddComponent<CommonPlayerControl>();
         player.currentCube = onTile.gameObject;
         return player;
     }

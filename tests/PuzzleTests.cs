@@ -65,7 +65,7 @@ public class PuzzleTests : Level
 
         Drag(block, new Vector3(1.3f, 0, 0));
         Assert.Equal(new Vector3(1, 0, 1), block.transform.position);
-        Near(45, rotator.transform.eulerAngles.z);
+        Near(45, rotator.transform.rotation.eulerAngles.z);
         Near(new Vector3(0.5f, 0.5f, 1), b.getEdgeNodeList()[0].position);
         Assert.False(b.isOnPath);
 
@@ -112,18 +112,18 @@ public class PuzzleTests : Level
         Host.PointerDown(rotate.gameObject, centre + new Vector3(100, 0, 0));
         Host.PointerMove(centre + new Vector3(34.2f, 94f, 0));
         Host.Step();
-        Near(70, rotate.transform.eulerAngles.z, 0.1f);
+        Near(70, rotate.transform.rotation.eulerAngles.z, 0.1f);
         Host.PointerUp(rotate.gameObject);
         Host.Run(0.2f);
-        Assert.True(rotate.transform.eulerAngles.z < 90);
+        Assert.True(rotate.transform.rotation.eulerAngles.z < 90);
         Host.Run(0.1f);
-        Assert.Equal(90, rotate.transform.eulerAngles.z);
+        Assert.Equal(90, rotate.transform.rotation.eulerAngles.z);
         Near(new Vector3(-0.5f, 1.5f, 0), part.getEdgeNodeList()[0].position);
 
         rotate.SetDisabled(true);
         Assert.False(rotate.bashou.activeSelf);
         Drag(rotate.gameObject, new Vector3(0, 1, 0));
-        Assert.Equal(90, rotate.transform.eulerAngles.z);
+        Assert.Equal(90, rotate.transform.rotation.eulerAngles.z);
     }
 
     [Fact]
@@ -147,11 +147,11 @@ public class PuzzleTests : Level
         Host.PointerDown(handle.gameObject, centre + new Vector3(100, 0, 0));
         Host.PointerMove(centre + new Vector3(-100, 1, 0));
         Host.Step();
-        Near(179.4f, handle.transform.eulerAngles.z, 0.1f);
-        Near(89.7f, target.transform.eulerAngles.z, 0.1f);
+        Near(179.4f, handle.transform.rotation.eulerAngles.z, 0.1f);
+        Near(89.7f, target.transform.rotation.eulerAngles.z, 0.1f);
         Host.PointerUp(handle.gameObject);
         Host.Run(0.1f);
-        Assert.Equal(90, target.transform.eulerAngles.z);
+        Assert.Equal(90, target.transform.rotation.eulerAngles.z);
         Assert.True(show.targetObj.activeSelf);
         Assert.True(sign.GetComponent<BoxCollider>().enabled);
         Near(new Vector3(4.5f, 1.5f, 0), part.getEdgeNodeList()[0].position);
@@ -161,7 +161,7 @@ public class PuzzleTests : Level
         Host.Step();
         Host.PointerUp(handle.gameObject);
         Host.Run(1);
-        Assert.Equal(0, target.transform.eulerAngles.z);
+        Assert.Equal(0, target.transform.rotation.eulerAngles.z);
         Assert.False(show.targetObj.activeSelf);
         Assert.False(sign.GetComponent<BoxCollider>().enabled);
     }
@@ -177,21 +177,21 @@ public class PuzzleTests : Level
         rotate.xuanzhuanJointer2.SetActive(false);
         Host.Step();
         Drag(rotate.gameObject, new Vector3(0, 0, 1), new Vector3(0, 0, 2));
-        Near(81.6f, rotate.transform.eulerAngles.y, 0.1f);
+        Near(81.6f, rotate.transform.rotation.eulerAngles.y, 0.1f);
         Assert.False(rotate.xuanzhuanJointer.activeSelf);
         RunUntil(() => rotate.xuanzhuanJointer.activeSelf, 1);
-        Near(90, rotate.transform.eulerAngles.y, 1);
+        Near(90, rotate.transform.rotation.eulerAngles.y, 1);
         Assert.True(rotate.xuanzhuanJointer2.activeSelf);
 
         Drag(rotate.gameObject, new Vector3(0, 0, 1), new Vector3(0, 0, 3));
         RunUntil(() => rotate.isHorizontal, 2);
-        Near(180, rotate.transform.eulerAngles.y, 1);
+        Near(180, rotate.transform.rotation.eulerAngles.y, 1);
         Assert.False(rotate.xuanzhuanJointer.activeSelf);
         Assert.False(rotate.xuanzhuanJointer2.activeSelf);
 
         rotate.isStucked = true;
         Drag(rotate.gameObject, new Vector3(0, 0, 1), new Vector3(0, 0, 2));
-        Near(180, rotate.transform.eulerAngles.y, 1);
+        Near(180, rotate.transform.rotation.eulerAngles.y, 1);
         rotate.OnPlayerCubeChange(Obj("Cube (61)"));
         Assert.False(rotate.bashou.activeSelf);
         rotate.OnPlayerCubeChange(Obj("Cube (1)"));
@@ -209,18 +209,18 @@ public class PuzzleTests : Level
             typeof(Q2RotateAction).GetField(name).SetValue(rotate, Obj(name));
         }
         Host.Step();
-        Near(270, rotate.transform.eulerAngles.y);
+        Near(270, rotate.transform.rotation.eulerAngles.y);
         Assert.Equal(0, PlayerPrefs.GetFloat("AngleY"));
 
         Drag(rotate.gameObject, new Vector3(0, 0, 1), new Vector3(0, 0, 2));
         RunUntil(() => rotate.xuanzhuanJointer.activeSelf, 1);
-        Near(0, rotate.transform.eulerAngles.y % 359, 1.5f);
+        Near(0, rotate.transform.rotation.eulerAngles.y % 359, 1.5f);
         Assert.True(rotate.rightCube.activeSelf);
         Assert.False(rotate.bottomCube.activeSelf);
 
         Drag(rotate.gameObject, new Vector3(0, 0, 1), new Vector3(0, 0, 2.5f));
         RunUntil(() => rotate.isHorizontal, 2);
-        Near(90, rotate.transform.eulerAngles.y, 2);
+        Near(90, rotate.transform.rotation.eulerAngles.y, 2);
         Assert.False(rotate.leftCube.activeSelf);
         Assert.True(rotate.bottomCube.activeSelf);
         Assert.False(rotate.xuanzhuanJointer2.activeSelf);

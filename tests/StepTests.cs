@@ -45,9 +45,9 @@ public class StepTests : Level
         part.getEdgeNodeList();
         Host.Step();
         Host.Run(1);
-        Near(45, bridge.transform.eulerAngles.y, 1);
+        Near(45, bridge.transform.rotation.eulerAngles.y, 1);
         Host.Run(1.05f);
-        Near(90, bridge.transform.eulerAngles.y);
+        Near(90, bridge.transform.rotation.eulerAngles.y);
         Near(new Vector3(3, 0, -1), part.transform.position);
         Near(new Vector3(2.5f, 0.5f, -1), part.getEdgeNodeList()[0].position);
     }

@@ -67,8 +67,8 @@ public class ToolTests : Level
         mouse.StartRun();
         Host.Run(1);
         Near(1, mover.transform.position.x, 0.03f);
-        Near(10, rotator.transform.eulerAngles.y, 0.3f);
-        Near(30, locked.transform.eulerAngles.y);
+        Near(10, rotator.transform.rotation.eulerAngles.y, 0.3f);
+        Near(30, locked.transform.rotation.eulerAngles.y);
         Host.Run(1);
         Near(0, mover.transform.position.x, 0.05f);
         Host.Run(2);

@@ -6,14 +6,16 @@ using Xunit;
 public class WalkTests : Level
 {
     [Fact]
-    public void W1_TapWalksTheFewestTilesAndStandsOnTheFace()
+    public void W1_TapWalksTheFewestTilesOverSlopesAndStandsOnTheFace()
     {
         IsoCamera();
-        BasicCube a = Tile("a", 0, 0, 0), b = Tile("b", 0, 0, 1), c = Tile("c", 1, 0, 1), d = Tile("d", 0, 0, 2), far = Tile("far", 5, 0, 5);
-        PlayerControl player = Heroine(a);
+        BasicCube a = Tile("a", 0, 0, 0), b = Tile("b", 0, 0, 1), slope = Tile("slope", 1, 1, 0), top = Tile("top", 2, 1, 0), far = Tile("far", 5, 0, 5);
+        Tile("c", 0, 0, 2);
+        slope.isTriangle = true;
+        PlayerControl player = Heroine(b);
         Host.Step();
 
-        Host.Tap(c.gameObject);
+        Host.Tap(top.gameObject);
         Assert.True(Walking(player));
         List<string> passed = new List<string>();
         RunUntil(() =>
@@ -21,17 +23,22 @@ public class WalkTests : Level
             if (!passed.Contains(player.currentCube.name)) passed.Add(player.currentCube.name);
             return !Walking(player);
         });
-        Assert.Equal(new[] { "b", "c" }, passed);
-        Assert.Same(c.gameObject, player.currentCube);
-        Near(c.getFaceCenter() + new Vector3(0, 0.2f, 0), player.transform.position);
-        Assert.NotNull(GameObject.Find("point(Clone)"));
-        Near(c.getFaceCenter(), GameObject.Find("point(Clone)").transform.position);
+        Assert.Equal(new[] { "a", "slope", "top" }, passed);
+        Assert.Same(top.gameObject, player.currentCube);
+        Near(new Vector3(2, 1.7f, 0), player.transform.position);
+        Near(90, player.transform.rotation.eulerAngles.y);
+        Near(top.getFaceCenter(), GameObject.Find("point(Clone)").transform.position);
 
-        Host.Tap(c.gameObject);
+        Host.Tap(b.gameObject);
+        RunUntil(() => !Walking(player));
+        Near(new Vector3(0, 0.7f, 1), player.transform.position);
+        Assert.Equal(0, player.transform.rotation.eulerAngles.y);
+
+        Host.Tap(b.gameObject);
         Assert.False(Walking(player));
         Host.Tap(far.gameObject);
         Assert.False(Walking(player));
-        Assert.Same(c.gameObject, player.currentCube);
+        Assert.Same(b.gameObject, player.currentCube);
     }
 
     /// <summary>Tile B only meets tile A on screen; the extra tiles are added before the tap.</summary>
@@ -144,7 +151,7 @@ public class WalkTests : Level
         GameObject door = Obj("传送门");
         Host.Step();
         Assert.Same(start.gameObject, player.currentCube);
-        Near(180, player.transform.eulerAngles.y);
+        Near(180, player.transform.rotation.eulerAngles.y);
         Assert.False(player.zhangjie.activeSelf);
         Host.Run(0.45f);
         Assert.Equal(1, PlayerPrefs.GetInt("isFromMishi"));
