@@ -42,7 +42,7 @@ namespace UnityEngine
         /// behaviours wake at once.</summary>
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            GameObject source = (GameObject)(Object)original;
             return (T)(Object)Host.Clone(source, source.transform.position, source.transform.rotation);
         }
 
@@ -147,7 +147,7 @@ namespace UnityEngine
         {
             foreach (RequireComponent required in type.GetCustomAttributes<RequireComponent>(true))
             {
-                if (GetComponent<Component>(required.type) == null)
+                if (FindComponent(required.type) == null)
                 {
                     AddComponent(required.type);
                 }
@@ -158,7 +158,7 @@ namespace UnityEngine
             return c;
         }
 
-        Component GetComponent<T>(Type type)
+        Component FindComponent(Type type)
         {
             return components.Find(c => type.IsInstanceOfType(c) && !c.destroyed);
         }
