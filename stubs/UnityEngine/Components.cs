@@ -87,7 +87,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material material { get; set; } = new Material();
+        public Material material { get; } = new Material();
     }
 
     public class SpriteRenderer : Renderer
