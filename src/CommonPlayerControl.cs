@@ -39,6 +39,9 @@ public class CommonPlayerControl : MonoBehaviour
 
     private Text placeCubeBtnTxt;
 
+    // The cubes on the chain stepToTarget is searching now.
+    private HashSet<CommonBasicCube> searchingCubes = new HashSet<CommonBasicCube>();
+
     void Start()
     {
         animator = GetComponent<Animator>();
@@ -551,7 +554,7 @@ public class CommonPlayerControl : MonoBehaviour
 
     /// <summary>
     /// Depth-first search that returns the shortest chain of cubes from fromCube to destCube. It
-    /// does not revisit the edge it just came in by, but longer cycles are not blocked, and the
+    /// does not enter a cube already on the chain being searched, so loops of cubes end; the
     /// cost grows exponentially with the number of links. If there is no route, the result ends on
     /// a cube other than destCube, and callers still walk it.
     /// </summary>
@@ -565,9 +568,11 @@ public class CommonPlayerControl : MonoBehaviour
         }
         List<CommonEdgeNode> edgeList = fromCube.getEdgeNodeList();
         List<CommonBasicCube> matchPathList = null;
+        searchingCubes.Add(fromCube);
         for (int i = 0; i < edgeList.Count; i++)
         {
-            if (edgeList[i].isConnected == true && edgeList[i].connectEdge != beforeEdge)
+            if (edgeList[i].isConnected == true && edgeList[i].connectEdge != beforeEdge
+                && !searchingCubes.Contains(edgeList[i].connectEdge.belongCube))
             {
                 List<CommonBasicCube> result = stepToTarget(edgeList[i], edgeList[i].connectEdge.belongCube, destCube);
                 if (result[result.Count - 1] == destCube)  //达到终点
@@ -587,6 +592,7 @@ public class CommonPlayerControl : MonoBehaviour
                 }
             }
         }
+        searchingCubes.Remove(fromCube);
         if (matchPathList != null)
         {
             for (int i = 0; i < matchPathList.Count; i++)
@@ -599,8 +605,8 @@ public class CommonPlayerControl : MonoBehaviour
 
     /// <summary>
     /// Rebuilds the whole connection graph. All edges are cleared first so that links from earlier
-    /// layouts don't remain. Cubes with another cube directly on top are marked blocked and are not
-    /// used as the first cube of a pair.
+    /// layouts don't remain. Cubes with another cube directly on top are marked blocked, and a pair
+    /// is linked only when neither cube is blocked.
     /// </summary>
     public void initPath()
     {
@@ -640,7 +646,10 @@ public class CommonPlayerControl : MonoBehaviour
                 for (int j = i + 1; j < cubes.Length; j++)
                 {
                     CommonBasicCube tempCube = basicCubeList[j];
-                    CalculateConnectPoint(selfCube, tempCube, basicCubeList, faceCenterList, faceCenter2DList);
+                    if (!tempCube.isBlocked)
+                    {
+                        CalculateConnectPoint(selfCube, tempCube, basicCubeList, faceCenterList, faceCenter2DList);
+                    }
                 }
             }
         }

@@ -87,10 +87,10 @@ public class FlyCube : MonoBehaviour, TriggerButtonReceiver
 
             if (cameraFollow)
             {
-                Camera.main.transform.Translate(dMove);
+                Camera.main.transform.Translate(dMove, Space.World);
                 for (int i = 0; i < syncFlyObjects.Length; i++)
                 {
-                    syncFlyObjects[i].transform.Translate(dMove);
+                    syncFlyObjects[i].transform.Translate(dMove, Space.World);
                 }
             }
             // With speed 3, a 0.02 s step moves 0.06, which is smaller than this 0.1 window.

@@ -20,6 +20,9 @@ public class GameLogic : MonoBehaviour
     AudioSource _audioSource;
 
     AudioSource _moonBtnClickAudioSource;
+
+    // The tiles on the chain stepToTarget is searching now.
+    HashSet<BasicCube> searchingCubes = new HashSet<BasicCube>();
     
     // Start is called before the first frame update
     void Start()
@@ -105,11 +108,13 @@ public class GameLogic : MonoBehaviour
         
         List<EdgeNode> edgeNodeList = fromCube.getEdgeNodeList();
         List<BasicCube> shortestPath = null;
+        searchingCubes.Add(fromCube);
         for (int i=0; i < edgeNodeList.Count; i++)
         {
-            // Skipping the edge it came through stops immediate back-tracking only; longer cycles
-            // are not excluded, so the graph must stay acyclic or recursion will not end.
-            if (edgeNodeList[i].isConnected && edgeNodeList[i].connectEdge != beforeEdge)
+            // A tile already on the chain being searched is not entered again, so loops of tiles
+            // end and the shortest route is still found.
+            if (edgeNodeList[i].isConnected && edgeNodeList[i].connectEdge != beforeEdge
+                && !searchingCubes.Contains(edgeNodeList[i].connectEdge.belongCube))
             {
                 List<BasicCube> tmpPath = stepToTarget(edgeNodeList[i], edgeNodeList[i].connectEdge.belongCube, destCube);
                 if (tmpPath[tmpPath.Count - 1] == destCube)//找到了
@@ -125,6 +130,7 @@ public class GameLogic : MonoBehaviour
                 }
             }
         }
+        searchingCubes.Remove(fromCube);
         if (shortestPath != null)
         {
             for (int k = 0; k < shortestPath.Count; k++)

@@ -91,7 +91,7 @@ public class RelatedRotateCube : MonoBehaviour {
                             break;
                         }
                     }else{
-                        targetTrans.Rotate(targetRotatePovit * autoRotateSpeed,Space.World);
+                        targetTrans.Rotate(targetRotatePovit * autoRotateSpeed * Time.deltaTime,Space.World);
                         zz = targetTrans.rotation.eulerAngles.x*targetRotatePovit.x+targetTrans.rotation.eulerAngles.y*targetRotatePovit.y+targetTrans.rotation.eulerAngles.z*targetRotatePovit.z;
                         if(zz>targetAlignAngle){
                             targetTrans.rotation = Quaternion.Euler(targetRotatePovit.x == 1?targetAlignAngle:targetTrans.rotation.eulerAngles.x

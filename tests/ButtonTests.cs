@@ -118,7 +118,7 @@ public class ButtonTests : Level
         Host.Step();
         Host.Run(3);
         Assert.Equal(new Vector3(3, 2, 3), fly.transform.position);
-        Near(cameraAt + camera.transform.rotation * new Vector3(3, 1, 3), camera.transform.position, 0.15f);
+        Near(cameraAt - new Vector3(0, 2, 0) + camera.transform.rotation * Vector3.up, camera.transform.position - fly.transform.position, 0.15f);
         Near(new Vector3(3, 1, 3), flyCube.syncFlyObjects[0].transform.position, 0.15f);
 
         rider.transform.position = new Vector3(3, 2.5f, 3);

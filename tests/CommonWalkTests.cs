@@ -32,7 +32,7 @@ public class CommonWalkTests : Level
     }
 
     [Fact]
-    public void C1_ATileWithAnotherOnTopIsBlocked()
+    public void C1_ATileWithAnotherOnTopIsBlockedAndNeitherPassedNorReached()
     {
         Road();
         CommonBasicCube top = CommonTile("top", 0, 1, 2);
@@ -40,6 +40,33 @@ public class CommonWalkTests : Level
         Assert.True(c.isBlocked);
         Assert.False(top.isBlocked);
         Assert.False(b.isBlocked);
+        foreach (CommonBasicCube target in new[] { d, c })
+        {
+            Host.Tap(target.gameObject);
+            RunUntil(() =>
+            {
+                Assert.NotSame(c.gameObject, player.currentCube);
+                return !Walking(player);
+            });
+        }
+    }
+
+    [Fact]
+    public void C1_ARouteOffALoopOfTilesTakesTheFewestTiles()
+    {
+        IsoCamera();
+        a = CommonTile("a", 0, 0, 0);
+        b = CommonTile("b", 0, 0, 1);
+        c = CommonTile("c", 1, 0, 1);
+        d = CommonTile("d", 1, 0, 0);
+        CommonBasicCube e = CommonTile("e", 2, 0, 0);
+        player = CommonHeroine(a);
+        Host.Step();
+        Host.Tap(e.gameObject);
+        Assert.True(d.isOnPath);
+        Assert.False(b.isOnPath || c.isOnPath);
+        RunUntil(() => !Walking(player));
+        Assert.Same(e.gameObject, player.currentCube);
     }
 
     [Fact]

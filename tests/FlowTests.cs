@@ -22,7 +22,7 @@ public class FlowTests : Level
     public void L1_HomeOpensThePassedStagesFadesInAndLoadsTheTappedStage()
     {
         PlayerPrefs.SetInt("number1Pass", 1);
-        PlayerPrefs.SetInt("number2Pass", 1);
+        PlayerPrefs.SetInt("number3Pass", 1);
         HomeAction home = Add<HomeAction>("home");
         home.mask = Hidden("mask");
         Image mask = home.mask.AddComponent<Image>();
@@ -32,19 +32,24 @@ public class FlowTests : Level
         home.number2 = Add<SpriteRenderer>("2");
         home.number3 = Add<SpriteRenderer>("3");
         home.number2.color = home.number3.color = Color.gray;
-        StageOnClickListener stage = Add<StageOnClickListener>("stage");
+        StageOnClickListener stage = home.stage2.AddComponent<StageOnClickListener>();
         stage.home = home;
         stage.stageName = "mitu Q3";
+        StageOnClickListener locked = home.stage3.AddComponent<StageOnClickListener>();
+        locked.home = home;
+        locked.stageName = "mitu Q5.1";
         Host.Step();
-        Assert.True(home.stage2.activeSelf && home.stage3.activeSelf);
+        Assert.True(home.stage2.activeSelf && home.tipWords.activeSelf);
+        Assert.False(home.stage3.activeSelf);
         Assert.Equal(Color.white, home.number2.color);
-        Assert.Equal(Color.white, home.number3.color);
-        Assert.False(home.tipWords.activeSelf);
+        Assert.Equal(Color.gray, home.number3.color);
         Host.Run(1.5f);
         Near(0.5f, mask.color.a, 0.02f);
         Host.Run(1.6f);
         Assert.False(home.mask.activeSelf);
 
+        Host.Tap(locked.gameObject);
+        Assert.False(home.mask.activeSelf);
         Host.Tap(stage.gameObject);
         Assert.True(home.mask.activeSelf);
         Host.Run(1);

@@ -145,12 +145,14 @@ public class PuzzleTests : Level
         Host.Step();
         Vector3 centre = Screen(Vector3.zero);
         Host.PointerDown(handle.gameObject, centre + new Vector3(100, 0, 0));
-        Host.PointerMove(centre + new Vector3(-100, 1, 0));
+        Host.PointerMove(centre + new Vector3(-50, 86.6f, 0));
         Host.Step();
-        Near(179.4f, handle.transform.rotation.eulerAngles.z, 0.1f);
-        Near(89.7f, target.transform.rotation.eulerAngles.z, 0.1f);
+        Near(120, handle.transform.rotation.eulerAngles.z, 0.1f);
+        Near(60, target.transform.rotation.eulerAngles.z, 0.1f);
         Host.PointerUp(handle.gameObject);
-        Host.Run(0.1f);
+        Host.Step();
+        Near(63.2f, target.transform.rotation.eulerAngles.z, 0.1f);
+        Host.Run(0.5f);
         Assert.Equal(90, target.transform.rotation.eulerAngles.z);
         Assert.True(show.targetObj.activeSelf);
         Assert.True(sign.GetComponent<BoxCollider>().enabled);

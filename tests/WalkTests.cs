@@ -41,6 +41,27 @@ public class WalkTests : Level
         Assert.Same(b.gameObject, player.currentCube);
     }
 
+    [Fact]
+    public void W1_ARouteOffALoopOfTilesTakesTheFewestTiles()
+    {
+        IsoCamera();
+        BasicCube a = Tile("a", 0, 0, 0);
+        Tile("b", 0, 0, 1);
+        Tile("c", 1, 0, 1);
+        Tile("d", 1, 0, 0);
+        BasicCube e = Tile("e", 2, 0, 0);
+        PlayerControl player = Heroine(a);
+        Host.Step();
+        Host.Tap(e.gameObject);
+        List<string> passed = new List<string>();
+        RunUntil(() =>
+        {
+            if (!passed.Contains(player.currentCube.name)) passed.Add(player.currentCube.name);
+            return !Walking(player);
+        });
+        Assert.Equal(new[] { "d", "e" }, passed);
+    }
+
     /// <summary>Tile B only meets tile A on screen; the extra tiles are added before the tap.</summary>
     bool ReachesAcrossTheGap(params Vector3[] extra)
     {
