@@ -5,6 +5,18 @@ using Xunit;
 /// <summary>W: the levels with PlayerControl, GameLogic and BasicCube.</summary>
 public class WalkTests : Level
 {
+    /// <summary>Steps frames until she stops, listing the tiles she stood on on the way.</summary>
+    static List<string> WalkedTiles(PlayerControl player)
+    {
+        List<string> passed = new List<string>();
+        RunUntil(() =>
+        {
+            if (!passed.Contains(player.currentCube.name)) passed.Add(player.currentCube.name);
+            return !Walking(player);
+        });
+        return passed;
+    }
+
     [Fact]
     public void W1_TapWalksTheFewestTilesOverSlopesAndStandsOnTheFace()
     {
@@ -17,13 +29,7 @@ public class WalkTests : Level
 
         Host.Tap(top.gameObject);
         Assert.True(Walking(player));
-        List<string> passed = new List<string>();
-        RunUntil(() =>
-        {
-            if (!passed.Contains(player.currentCube.name)) passed.Add(player.currentCube.name);
-            return !Walking(player);
-        });
-        Assert.Equal(new[] { "a", "slope", "top" }, passed);
+        Assert.Equal(new[] { "a", "slope", "top" }, WalkedTiles(player));
         Assert.Same(top.gameObject, player.currentCube);
         Near(new Vector3(2, 1.7f, 0), player.transform.position);
         Near(90, player.transform.rotation.eulerAngles.y);
@@ -53,13 +59,7 @@ public class WalkTests : Level
         PlayerControl player = Heroine(a);
         Host.Step();
         Host.Tap(e.gameObject);
-        List<string> passed = new List<string>();
-        RunUntil(() =>
-        {
-            if (!passed.Contains(player.currentCube.name)) passed.Add(player.currentCube.name);
-            return !Walking(player);
-        });
-        Assert.Equal(new[] { "d", "e" }, passed);
+        Assert.Equal(new[] { "d", "e" }, WalkedTiles(player));
     }
 
     /// <summary>Tile B only meets tile A on screen; the extra tiles are added before the tap.</summary>
