@@ -62,12 +62,12 @@ public class CameraOverlay : MonoBehaviour
                     // Turns the quad to face the camera before sizing it at its current distance.
                     quad.LookAt(GetComponent<Camera>().transform);
 
-                    // Within the near clip plane the quad would be clipped, so it is shifted by
-                    // 1.1 × nearClipPlane and its distance is measured again.
+                    // Within the near clip plane the quad would be clipped, so it is shifted away
+                    // from the camera by 1.1 × nearClipPlane and its distance is measured again.
                     if (distance < GetComponent<Camera>().nearClipPlane)
                     {
-                        Vector3 shift = 1.1f * GetComponent<Camera>().nearClipPlane * quad.forward;
-                        quad.Translate(shift);
+                        Vector3 shift = -1.1f * GetComponent<Camera>().nearClipPlane * quad.forward;
+                        quad.Translate(shift, Space.World);
                         distance = Vector3.Distance(quad.position, GetComponent<Camera>().transform.position);
                     }
 

@@ -723,9 +723,7 @@ public class CommonPlayerControl : MonoBehaviour
                 }
             }
             
-            // Vector3.zero stands for "no match", so an edge that really is at the world origin
-            // can never be linked.
-            if (jumpVec3 != Vector3.zero)
+            if (jumpEdgeNode != null)
             {
                 bool isOnTopCube = true;
                 if (isMatchJumpPoint)

@@ -66,9 +66,9 @@ public class DownUpMoveAction : MonoBehaviour
 			// reaching 1 at the end.
 			Vector3 nextPosition = Vector3.Lerp(startPosition, destPosition, time / Mathf.Abs(moveNums));
 
-			cube.OnCubeTransformChange();
-
 			transform.position = nextPosition;
+
+			cube.OnCubeTransformChange();
 
 			if (time >= Mathf.Abs(moveNums))
 			{

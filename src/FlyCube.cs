@@ -120,7 +120,8 @@ public class FlyCube : MonoBehaviour, TriggerButtonReceiver
     void OnReachDest()
     {
         this.GetComponent<CommonBasicCube>().OnCubeTransformChange();
-        // Only a reusable platform goes back to 0 and can carry a rider again.
+        // Only a reusable platform goes back to 0 and can carry a rider again, from its first
+        // path point.
         if (!canReuse)
         {
             state = -1;
@@ -128,6 +129,7 @@ public class FlyCube : MonoBehaviour, TriggerButtonReceiver
         else
         {
             state = 0;
+            pathIndex = 0;
         }
         // The sign of deltaMoveDistance chooses an upward or downward pan, and zero skips it.
         if (deltaMoveDistance != 0)

@@ -257,8 +257,7 @@ public class GameLogic : MonoBehaviour
                    }
                }
            }
-           // A matching edge lying exactly at the world origin would be treated as no match.
-           if (matchEdge != Vector3.zero)//找到配对点了。
+           if (targetNode != null)//找到配对点了。
            {
                bool canConnect = true;
                if (isJumpPoint)

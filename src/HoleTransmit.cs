@@ -23,17 +23,18 @@ public class HoleTransmit : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        isOnCube = false;
+        if (other.gameObject.GetComponent<CommonPlayerControl>() != null)
+            isOnCube = false;
     }
 
     /// <summary>
-    /// Any entering collider starts a 0.3 s wait. The teleport happens only if no exit has cleared
-    /// isOnCube in the meantime.
+    /// The player entering starts a 0.3 s wait. The teleport happens only if her exit has not
+    /// cleared isOnCube in the meantime. Colliders without a CommonPlayerControl are ignored.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        // Taken from whatever entered, so the entering object is expected to have a
-        // CommonPlayerControl.
+        if (other.gameObject.GetComponent<CommonPlayerControl>() == null)
+            return;
         player = other.gameObject.GetComponent<CommonPlayerControl>();
         isOnCube = true;
         StartCoroutine(TransmitLater());

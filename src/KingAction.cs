@@ -37,19 +37,21 @@ public class KingAction : MonoBehaviour
     }
 
     bool shouldUp = false;
+    bool isTriggered = false;
     float upDistance = 0;
     float upSpeed = 0.5f;
     float MAX_UP = 1f;
     /// <summary>
-    /// Only the object named "公主" starts the rise, after a 2 s wait. The camera is told at once to
-    /// move up 1 unit.
+    /// Only the object named "公主" starts the rise, once, after a 2 s wait. The camera is told at
+    /// once to move up 1 unit.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
         if (other.name.Equals("公主"))
         {
-            if (!shouldUp)
+            if (!isTriggered)
             {
+                isTriggered = true;
                 StartCoroutine(KingUp());
                 cameraAction.MoveUpDistance(1f);
             }

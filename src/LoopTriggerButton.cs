@@ -16,6 +16,8 @@ public class LoopTriggerButton : MonoBehaviour
 	private AudioSource _audioSource;
 
 	private bool isTriggered = false;
+	// Set while the plate moves; a move waits for the one before it, so they never share deltaMove.
+	private bool isMoving = false;
 	void Start()
 	{
 		_audioSource = this.gameObject.AddComponent<AudioSource>();
@@ -80,11 +82,17 @@ public class LoopTriggerButton : MonoBehaviour
 
 	IEnumerator BeginMoveUp()
 	{
+		while (isMoving)
+		{
+			yield return new WaitForFixedUpdate();
+		}
+		isMoving = true;
 		deltaMove = 0;
 		while (true)
 		{
 			if (deltaMove >= MOVE_DISTANCE)
 			{
+				isMoving = false;
 				TriggerListeners();
 				break;
 			}
@@ -99,11 +107,17 @@ public class LoopTriggerButton : MonoBehaviour
 	}
 	IEnumerator BeginMoveDown()
 	{
+		while (isMoving)
+		{
+			yield return new WaitForFixedUpdate();
+		}
+		isMoving = true;
 		deltaMove = 0;
 		while (true)
 		{
 			if (deltaMove >= MOVE_DISTANCE)
 			{
+				isMoving = false;
 				TriggerListeners();
 				break;
 			}

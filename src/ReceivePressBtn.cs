@@ -4,16 +4,21 @@ using UnityEngine;
 
 /// <summary>
 /// Slides itself along z when a LoopTriggerButton is pressed. Each finished slide flips direct, so
-/// presses alternate one unit back and one unit forward.
+/// presses alternate one unit back and one unit forward; a press during a slide waits for it.
 /// </summary>
 public class ReceivePressBtn : MonoBehaviour,TriggerButtonReceiver {
     private CommonBasicCube[]cubes;
+    private bool isMoving = false;
     public void OnBtnPressed(GameObject btn){
         if(btn.GetComponent<LoopTriggerButton>()!=null){
             StartCoroutine(StartMove());
         }
     }
     IEnumerator StartMove(){
+        while(isMoving){
+            yield return new WaitForFixedUpdate();
+        }
+        isMoving = true;
         Vector3 startPos =this.transform.position;
         Vector3 endPos = this.transform.position-Vector3.forward*direct;
         float time=0;
@@ -25,6 +30,7 @@ public class ReceivePressBtn : MonoBehaviour,TriggerButtonReceiver {
             // Lerp clamps time to 1, so the last frame lands exactly on endPos.
             if(time>=1){
                 direct = -1*direct;
+                isMoving = false;
                 UpdateCubePosition();
                 break;
             }

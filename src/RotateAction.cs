@@ -84,6 +84,7 @@ public class RotateAction : MonoBehaviour {
         // isHorizontal becomes true again only after settling at 0 or 180.
         isHorizontal = false;
         xuanzhuanJointer.SetActive(false);
+        xuanzhuanJointer2.SetActive(false);
         // A zero lastZ makes the next drag take its first sample as the baseline.
         lastZ = 0;
         float currentAngle = _trans.rotation.eulerAngles.y;

@@ -40,7 +40,7 @@ public class ShowHidenRoad : MonoBehaviour, TriggerButtonReceiver
 
             // Restarts from the cube's current position, so a second press lifts every cube
             // another moveNums units.
-            startPosition = cubes[i].transform.position;
+            Vector3 startPosition = cubes[i].transform.position;
             Vector3 destPosition = Vector3.up * moveNums + startPosition ;
             float time = 0;
 

@@ -13,6 +13,8 @@ public class TouchPanelMove : MonoBehaviour
 	Vector3[] slots=new Vector3[7];
 	//移动方向
 	private  Vector3 moveDirection;
+	//正在滑入的槽，滑动时其它木块不能再移入
+	private Vector3 destPos;
 
 
 	public BuildBoat zaochuanAction;
@@ -62,7 +64,7 @@ public class TouchPanelMove : MonoBehaviour
 	Vector3 CalculateModeDirection(){
 		Vector3 curPos = this.transform.position;
 		// Directions are tried in this order. The first one that lands on a slot with no block on
-		// it wins; zero means the block cannot move.
+		// it or sliding into it wins; zero means the block cannot move.
 		Vector3 []direciton=
 		{
 			new Vector3(0,0,1),
@@ -89,7 +91,8 @@ public class TouchPanelMove : MonoBehaviour
 				//2.判断该方向下是否有木块
 				bool hasItem = false;
 				for (int j = 0; j < items.Length; j++) {
-					if (CommonUtil.IsXZEquals (items[j].transform.position, pos)) {
+					// A block still sliding already holds the slot it is heading for.
+					if (CommonUtil.IsXZEquals (items[j].transform.position, pos) || CommonUtil.IsXZEquals (items[j].GetComponent<TouchPanelMove>().destPos, pos)) {
 						hasItem = true;
 						break;
 					}
@@ -132,7 +135,7 @@ public class TouchPanelMove : MonoBehaviour
 			yield break;
 		}
 		//经计算出的方向，的目标地点已经是固定的了
-		Vector3 destPos = transform.position+moveDirection;
+		destPos = transform.position+moveDirection;
 		Vector3 startPos = transform.position;
 		if(!_audioSource.isPlaying)
 		    _audioSource.Play();

@@ -10,20 +10,28 @@ public class WaterListener : MonoBehaviour, TriggerButtonReceiver
 
     private bool isPressDown = true;
 
+    private IEnumerator moveThread;
+
     public void OnBtnPressed(GameObject btn)
     {
 
-        // The pressing button must carry LoopTriggerButton. Its state is re-read on every press.
+        // The pressing button must carry LoopTriggerButton. Its state is re-read on every press,
+        // and the move still running is stopped.
         isPressDown = btn.GetComponent<LoopTriggerButton>().IsPressedDown();
-        StartCoroutine(StartDismiss());
+        if (moveThread != null)
+        {
+            StopCoroutine(moveThread);
+        }
+        moveThread = StartDismiss();
+        StartCoroutine(moveThread);
 
     }
 
     IEnumerator StartDismiss()
     {
         float time = 0.0f;
-        // The tween starts from the current position, so a press during a move continues from
-        // wherever the water is.
+        // The tween starts from the current position, so a press during a move goes on from
+        // wherever the earlier move left the water.
         Vector3 startPos = this.transform.position;
         Vector3 endPos;
 

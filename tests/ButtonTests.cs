@@ -97,8 +97,10 @@ public class ButtonTests : Level
         Assert.Equal(new Vector3(5, 0, 5), receiver.transform.position);
     }
 
-    [Fact]
-    public void B3_FlyCubeRisesThenFliesItsRiderAlongThePathWithTheCamera()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void B3_FlyCubeRisesThenFliesItsRiderAlongThePathWithTheCamera(bool canReuse)
     {
         Camera camera = IsoCamera();
         Vector3 cameraAt = camera.transform.position;
@@ -108,6 +110,7 @@ public class ButtonTests : Level
         flyCube.firstFlyTarget = Obj("up", 0, 2, 0);
         flyCube.pathPoints = new[] { Obj("p1", 3, 2, 0), Obj("p2", 3, 2, 3) };
         flyCube.deltaMoveDistance = 1;
+        flyCube.canReuse = canReuse;
         flyCube.syncFlyObjects = new[] { Obj("sky") };
         Button<TriggerButtonAction>(flyCube);
         Host.Run(0.3f);
@@ -122,8 +125,9 @@ public class ButtonTests : Level
         Near(new Vector3(3, 1, 3), flyCube.syncFlyObjects[0].transform.position, 0.15f);
 
         rider.transform.position = new Vector3(3, 2.5f, 3);
-        Host.Run(1);
-        Assert.Equal(new Vector3(3, 2, 3), fly.transform.position);
+        Host.Run(0.5f);
+        // A spent platform stays; a reusable one flies its path again, from its first point.
+        Assert.Equal(canReuse ? 1.5f : 3, fly.transform.position.z, 0.1f);
     }
 
     [Fact]
@@ -190,6 +194,14 @@ public class ButtonTests : Level
         box.transform.position = new Vector3(9, 9, 9);
         Host.Run(1.4f);
         Assert.Equal(Vector3.zero, gate.transform.position);
+
+        // Left while it still sinks: the plate comes back to rest and the gate goes there and back.
+        box.transform.position = new Vector3(20, 0.55f, 20);
+        Host.Run(0.1f);
+        box.transform.position = new Vector3(9, 9, 9);
+        Host.Run(2.6f);
+        Assert.Equal(Vector3.zero, gate.transform.position);
+        Near(0, GameObject.Find("button").transform.position.y, 0.001f);
     }
 
     [Fact]

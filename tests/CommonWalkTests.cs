@@ -131,6 +131,8 @@ public class CommonWalkTests : Level
         Assert.Same(a.gameObject, player.currentCube);
 
         hole.transform.position = new Vector3(0, 1, 0);
+        Host.Step();
+        Body("box", 0, 1, 0, true);
         Host.Run(0.32f);
         Near(c.getFaceCenter() + CommonUtil.upDelta, player.transform.position);
         RunUntil(() => player.currentCube == d.gameObject && !Walking(player));

@@ -37,9 +37,11 @@ public class PuzzleTests : Level
         Host.Tap(second.gameObject);
         Host.Run(0.25f);
         Near(slot0 + new Vector3(1, 0, -0.5f), second.transform.position, 0.1f);
+        Host.Tap(GameObject.Find("船01"));
         Assert.False(build.boat.activeSelf);
         Host.Run(0.3f);
         Near(slot0 + new Vector3(1, 0, 0), second.transform.position);
+        Near(slot0, GameObject.Find("船01").transform.position);
         Assert.True(build.boat.activeSelf);
     }
 
@@ -185,7 +187,12 @@ public class PuzzleTests : Level
         Near(90, rotate.transform.rotation.eulerAngles.y, 1);
         Assert.True(rotate.xuanzhuanJointer2.activeSelf);
 
-        Drag(rotate.gameObject, new Vector3(0, 0, 1), new Vector3(0, 0, 3));
+        Drag(rotate.gameObject, new Vector3(0, 0, -1.1f));
+        Host.Run(0.5f);
+        Near(46, rotate.transform.rotation.eulerAngles.y, 1);
+        Assert.False(rotate.xuanzhuanJointer2.activeSelf);
+
+        Drag(rotate.gameObject, new Vector3(0, 0, 1), new Vector3(0, 0, 3.4f));
         RunUntil(() => rotate.isHorizontal, 2);
         Near(180, rotate.transform.rotation.eulerAngles.y, 1);
         Assert.False(rotate.xuanzhuanJointer.activeSelf);

@@ -92,7 +92,7 @@ public class StepTests : Level
         GameObject king = Body("king", 0, 0, 0);
         king.AddComponent<KingAction>().cameraAction = cameraAction;
         Animation kingAnimation = king.AddComponent<Animation>();
-        Body("公主", 0, 0, 0, true);
+        GameObject heroine = Body("公主", 0, 0, 0, true);
         Host.Run(1);
         Near(cameraAt + new Vector3(0, 0.5f, 0), cameraAction.transform.position, 0.02f);
         Host.Run(0.9f);
@@ -100,6 +100,12 @@ public class StepTests : Level
         Host.Run(0.2f);
         Near(cameraAt + Vector3.up, cameraAction.transform.position);
         Host.Run(2);
+        Near(new Vector3(0, 1, 0), king.transform.position, 0.02f);
+        heroine.transform.position = new Vector3(5, 5, 5);
+        Host.Step();
+        heroine.transform.position = new Vector3(0, 1, 0);
+        Host.Run(2.5f);
+        Near(cameraAt + Vector3.up, cameraAction.transform.position);
         Near(new Vector3(0, 1, 0), king.transform.position, 0.02f);
 
         king.GetComponent<KingAction>().WaveTruncheon();

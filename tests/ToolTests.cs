@@ -14,6 +14,8 @@ public class ToolTests : Level
         camera.gameObject.AddComponent<CameraOverlay>();
         Transform quad = Obj("quad", 0, 0, 10).transform;
         quad.SetParent(camera.transform);
+        Transform near = Obj("near quad", 0.1f, 0, 0.1f).transform;
+        near.SetParent(camera.transform);
         Host.Step();
         Near(new Vector3(10 * 1280 / 720f, 10, 1), quad.localScale);
 
@@ -22,6 +24,7 @@ public class ToolTests : Level
         float height = 2 * 10 * (float)Math.Tan(Math.PI / 6);
         Near(new Vector3(height * 1280 / 720f, height, 1), quad.localScale);
         Near(new Vector3(0, 0, -1), quad.forward);
+        Assert.True(near.position.z > camera.nearClipPlane);
     }
 
     [Fact]
