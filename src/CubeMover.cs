@@ -20,7 +20,9 @@ public class CubeMover : MonoBehaviour {
 	void Update () {
         // Runs in the editor too, where it must not move the object.
         if (!Application.isPlaying)
+        {
             return;
+        }
         Vector3 position = transform.position;
         position.x += xSpeed * Time.deltaTime * (forward ? 1 : -1);
         position.y += ySpeed * Time.deltaTime * (forward ? 1 : -1);

@@ -24,7 +24,9 @@ public class HoleTransmit : MonoBehaviour
     private void OnTriggerExit(Collider other)
     {
         if (other.gameObject.GetComponent<CommonPlayerControl>() != null)
+        {
             isOnCube = false;
+        }
     }
 
     /// <summary>
@@ -34,7 +36,9 @@ public class HoleTransmit : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         if (other.gameObject.GetComponent<CommonPlayerControl>() == null)
+        {
             return;
+        }
         player = other.gameObject.GetComponent<CommonPlayerControl>();
         isOnCube = true;
         StartCoroutine(TransmitLater());
