@@ -408,7 +408,7 @@ public class CommonPlayerControl : MonoBehaviour
         yield return new WaitForSeconds(1f);
         Vector3 startPos=transform.position;
         startPos += new Vector3(0, 0, 0.5f);
-        GameObject moonBall = Instantiate(moonBallPrefab, startPos, Quaternion.identity) as GameObject;
+        GameObject moonBall = Instantiate(moonBallPrefab, startPos, Quaternion.identity);
         moonBall.transform.SetParent(gameObject.transform);
         moonBall.GetComponent<CommonBall>().targetObj = endPoint.bindTarget;
     }

@@ -15,7 +15,7 @@ public class EditModeGridSnap : MonoBehaviour
         {
             // Steps per unit, e.g. snapValue 0.5 gives 2, so 1.26 becomes 1.5. snapValue must be
             // nonzero.
-            float snap = 1.0f / (float)snapValue;
+            float snap = 1.0f / snapValue;
 
             float posx;
 

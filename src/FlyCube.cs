@@ -81,7 +81,7 @@ public class FlyCube : MonoBehaviour, TriggerButtonReceiver
             Debug.Log("移动==" + (direction * speed * Time.deltaTime));
             // The same step is applied to the camera and syncFlyObjects so their offset from the
             // platform is kept.
-            Vector3 dMove = direction * speed * Time.deltaTime * 1;
+            Vector3 dMove = direction * speed * Time.deltaTime;
 
             transform.Translate(dMove);
 

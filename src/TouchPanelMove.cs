@@ -42,7 +42,7 @@ public class TouchPanelMove : MonoBehaviour
 
 		Vector3 startPos=this.transform.position;
 		_audioSource = this.gameObject.AddComponent<AudioSource>();
-		var clip = Resources.Load("audios/石头摩擦") as AudioClip;
+		AudioClip clip = Resources.Load<AudioClip>("audios/石头摩擦");
 		_audioSource.loop = false;
 		_audioSource.clip = clip;
 

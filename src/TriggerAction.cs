@@ -25,7 +25,7 @@ public class TriggerAction : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         _audioSource = gameObject.AddComponent<AudioSource>();
-        var clip = Resources.Load("audios/石头摩擦_长") as AudioClip;
+        AudioClip clip = Resources.Load<AudioClip>("audios/石头摩擦_长");
         _audioSource.loop = false;
         _audioSource.clip = clip;
     }

@@ -26,7 +26,7 @@ public class TriggerButtonAction : MonoBehaviour {
     void Start()
     {
         _audioSource = gameObject.AddComponent<AudioSource>();
-        var clip = Resources.Load("audios/石头摩擦_长") as AudioClip;
+        AudioClip clip = Resources.Load<AudioClip>("audios/石头摩擦_长");
         _audioSource.loop = false;
         _audioSource.clip = clip;
 

@@ -113,7 +113,7 @@ namespace UnityEngine
     {
         /// <summary>Finds a file, whatever its extension, under a Resources folder beside the program; its
         /// path is matched without regard to case. Null when there is none.</summary>
-        public static Object Load(string path)
+        static Object Load(string path)
         {
             string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
             if (!Directory.Exists(folder))
