@@ -24,8 +24,7 @@ public class DragDirection
         {
             items.Add(item);
         }
-        float d = getDirection();
-        currentDirection = d;
+        currentDirection = getDirection();
     }
 
     public float getDirection()

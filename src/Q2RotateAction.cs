@@ -195,8 +195,6 @@ public class Q2RotateAction : MonoBehaviour
 
             // Movement along world Z drives the turn: rotateSpeed gives 40 degrees per world unit.
             float angle = mz - lastZ;
-            // 获取当前旋转的角度
-            Vector3 currentRotation = _trans.rotation.eulerAngles;
             _trans.Rotate(new Vector3(0, angle * rotateSpeed, 0), Space.World);
             
             if (angle!=0 && _audioSource != null && !_audioSource.isPlaying)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// Clicking slides this block one unit into a free neighbouring slot. Once every tagged block sits
@@ -40,7 +39,6 @@ public class TouchPanelMove : MonoBehaviour
 		slots[5] = slots[0] + new Vector3(1f,0f,-2f);
 		slots[6] = slots[0] + new Vector3(2f,0,-1f);
 
-		Vector3 startPos=this.transform.position;
 		_audioSource = this.gameObject.AddComponent<AudioSource>();
 		AudioClip clip = Resources.Load<AudioClip>("audios/石头摩擦");
 		_audioSource.loop = false;

@@ -105,10 +105,6 @@ namespace UnityEngine
         public Color textColor;
     }
 
-    public static class Random
-    {
-    }
-
     public static class Resources
     {
         /// <summary>Finds a file, whatever its extension, under a Resources folder beside the program; its
