@@ -61,8 +61,8 @@ public class CommonPlayerControl : MonoBehaviour
         {
             Invoke("InitWalk", 0.5f);
         }
-        Renderer[] temp = this.GetComponentsInChildren<Renderer>();
-        Debug.Log("Render length=" + temp.Length);
+        Renderer[] renderers = this.GetComponentsInChildren<Renderer>();
+        Debug.Log("Render length=" + renderers.Length);
 
         _audioSource = this.gameObject.AddComponent<AudioSource>();
         AudioClip walkAudioClip = Resources.Load<AudioClip>("audios/奔跑");
@@ -160,17 +160,17 @@ public class CommonPlayerControl : MonoBehaviour
             {
                 // This relies on initPath having already set isConnected and connectEdge for both
                 // sides of every link.
-                List<CommonEdgeNode> getEdgeNodeList = path[i].getEdgeNodeList();
+                List<CommonEdgeNode> edgeNodeList = path[i].getEdgeNodeList();
 
-                for (int j = 0; j < getEdgeNodeList.Count; j++)
+                for (int j = 0; j < edgeNodeList.Count; j++)
                 {
-                    if ((getEdgeNodeList[j].isConnected
-                        && getEdgeNodeList[j].connectEdge.belongCube == path[i + 1]))
+                    if ((edgeNodeList[j].isConnected
+                        && edgeNodeList[j].connectEdge.belongCube == path[i + 1]))
                     {
-                        pathVector.Add(getEdgeNodeList[j].position);
-                        pathVector.Add(getEdgeNodeList[j].connectEdge.position);
-                        jumpPointArray.Add(getEdgeNodeList[j].isJumpPoint);
-                        jumpPointArray.Add(getEdgeNodeList[j].connectEdge.isJumpPoint);
+                        pathVector.Add(edgeNodeList[j].position);
+                        pathVector.Add(edgeNodeList[j].connectEdge.position);
+                        jumpPointArray.Add(edgeNodeList[j].isJumpPoint);
+                        jumpPointArray.Add(edgeNodeList[j].connectEdge.isJumpPoint);
                         break;
                     }
                 }
@@ -526,17 +526,17 @@ public class CommonPlayerControl : MonoBehaviour
             jumpPointArray.Add(false);
             if (i < path.Count - 1)
             {
-                List<CommonEdgeNode> getEdgeNodeList = path[i].getEdgeNodeList();
+                List<CommonEdgeNode> edgeNodeList = path[i].getEdgeNodeList();
 
-                for (int j = 0; j < getEdgeNodeList.Count; j++)
+                for (int j = 0; j < edgeNodeList.Count; j++)
                 {
-                    if ((getEdgeNodeList[j].isConnected
-                        && getEdgeNodeList[j].connectEdge.belongCube == path[i + 1]))
+                    if ((edgeNodeList[j].isConnected
+                        && edgeNodeList[j].connectEdge.belongCube == path[i + 1]))
                     {
-                        pathVector.Add(getEdgeNodeList[j].position);
-                        pathVector.Add(getEdgeNodeList[j].connectEdge.position);
-                        jumpPointArray.Add(getEdgeNodeList[j].isJumpPoint);
-                        jumpPointArray.Add(getEdgeNodeList[j].connectEdge.isJumpPoint);
+                        pathVector.Add(edgeNodeList[j].position);
+                        pathVector.Add(edgeNodeList[j].connectEdge.position);
+                        jumpPointArray.Add(edgeNodeList[j].isJumpPoint);
+                        jumpPointArray.Add(edgeNodeList[j].connectEdge.isJumpPoint);
                         break;
                     }
                 }

@@ -158,22 +158,22 @@ public class DragCube : MonoBehaviour
 		Debug.Log("extraPos=="+extraPos);
 		int integerPos = (int)(currPos - minPos);
 
-		bool flag = false;
+		bool isSnapped = false;
 
 		if (extraPos < AFFINITY_SIZE)
 		{
 			currPos = minPos+integerPos;
 
-			flag = true;
+			isSnapped = true;
 		}
 		else if ((1 - extraPos) < AFFINITY_SIZE)
 		{
 			currPos = minPos+integerPos+1;
 
-			flag = true;
+			isSnapped = true;
 		}
 
-		if (flag)
+		if (isSnapped)
 			return currPos;
 
 		// float.MinValue means no snap, reached only when extraPos is exactly 0.5 with

@@ -59,33 +59,33 @@ public class TouchPanelMove : MonoBehaviour
 
 
 	//根据当前位置，计算出可以移动的方向
-	Vector3 CalculateModeDirection(){
+	Vector3 CalculateMoveDirection(){
 		Vector3 curPos = this.transform.position;
 		// Directions are tried in this order. The first one that lands on a slot with no block on
 		// it or sliding into it wins; zero means the block cannot move.
-		Vector3 []direciton=
+		Vector3 []directions=
 		{
 			new Vector3(0,0,1),
 			new Vector3(0,0,-1),
 			new Vector3(-1,0,0),
 			new Vector3(1,0,0),
 		};
-		for (int i = 0; i < direciton.Length; i++) {
-			Vector3 dic = direciton [i];
+		for (int i = 0; i < directions.Length; i++) {
+			Vector3 direction = directions [i];
 
 			//1.先判断是否移动后位置是否在槽中
-			bool dicBan = false;
-			Vector3 pos = (curPos + dic);
-			for (int ij=0;ij<slots.Length;ij++) {
-				if (CommonUtil.IsXZEquals (pos, slots [ij])) {
-					dicBan = true;
+			bool isSlot = false;
+			Vector3 pos = (curPos + direction);
+			for (int k=0;k<slots.Length;k++) {
+				if (CommonUtil.IsXZEquals (pos, slots [k])) {
+					isSlot = true;
 					break;
 				
 				} else {
-					dicBan = false;
+					isSlot = false;
 				}
 			}
-			if (dicBan) {
+			if (isSlot) {
 				//2.判断该方向下是否有木块
 				bool hasItem = false;
 				for (int j = 0; j < items.Length; j++) {
@@ -97,7 +97,7 @@ public class TouchPanelMove : MonoBehaviour
 
 				}
 				if (!hasItem) {
-					return direciton[i];
+					return directions[i];
 				}
 			}
 		}
@@ -111,8 +111,8 @@ public class TouchPanelMove : MonoBehaviour
 		for (int i = 0; i < items.Length; i++) {
 			// A block's name, minus the shown prefix, must parse to a 1-based slot number from 1
 			// to 7. Any other name throws here.
-			int indexS = int.Parse( items[i].name.Replace("船0", "")) - 1;
-			if (!CommonUtil.IsXZEquals (items [i].transform.position , slots [indexS])) {
+			int slotIndex = int.Parse( items[i].name.Replace("船0", "")) - 1;
+			if (!CommonUtil.IsXZEquals (items [i].transform.position , slots [slotIndex])) {
 				gameFinish = false;
 				break;
 			}
@@ -128,7 +128,7 @@ public class TouchPanelMove : MonoBehaviour
 
 	IEnumerator OnMouseDown()
 	{
-		moveDirection = CalculateModeDirection();
+		moveDirection = CalculateMoveDirection();
 		if (moveDirection == Vector3.zero) {
 			yield break;
 		}

@@ -80,15 +80,15 @@ public class UserOnBoard : MonoBehaviour, OnMoveEndListener
 
 
         //取出玩家当前所在的方块，放到目标位置
-        GameObject hat_cube = player.GetComponent<CommonPlayerControl>().GetCurrentCube();
-        hat_cube.transform.parent = destParent.transform;
+        GameObject playerCube = player.GetComponent<CommonPlayerControl>().GetCurrentCube();
+        playerCube.transform.parent = destParent.transform;
         // The player's cube is moved onto destCube and reparented before the player is placed on
         // its face.
-        hat_cube.transform.position = destCube.transform.position;
-        hat_cube.GetComponent<CommonBasicCube>().OnCubeTransformChange();
+        playerCube.transform.position = destCube.transform.position;
+        playerCube.GetComponent<CommonBasicCube>().OnCubeTransformChange();
 
         player.transform.parent = null;
-        player.transform.position = hat_cube.GetComponent<CommonBasicCube>().getFaceCenter() + CommonUtil.upDelta;
+        player.transform.position = playerCube.GetComponent<CommonBasicCube>().getFaceCenter() + CommonUtil.upDelta;
         //在放置完成后需要重置font的方向（摆正方向）
         player.transform.Rotate(new Vector3(0, -90, 0), Space.Self);
 
