@@ -106,7 +106,7 @@ public class CustomMoveStone : MonoBehaviour
         if (blinkThread != null)
         {
             StopCoroutine(blinkThread);
-            GetComponent<Renderer>().material.SetColor("_Color", new Color(101 / 255f, 147 / 255f, 77 / 255f));
+            GetComponent<Renderer>().material.SetColor("_Color", originColor);
             blinkThread = null;
         }
         // Even when disabled, a click still stops the blinking and picks up the character first.

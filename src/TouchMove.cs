@@ -140,7 +140,7 @@ public class TouchMove : MonoBehaviour {
         if (blinkThread != null)
         {
             StopCoroutine(blinkThread);
-            GetComponent<Renderer>().material.SetColor("_Color", new Color(101 / 255f, 147 / 255f, 77 / 255f));
+            GetComponent<Renderer>().material.SetColor("_Color", originColor);
             blinkThread = null;
             
             hintWords.SetActive(false);
