@@ -49,9 +49,7 @@ public class RelatedRotateCube : MonoBehaviour {
     }
     public GameObject[]listeners;
     private void OnMouseUp(){
-        {
-            StartCoroutine(AdjustTargetAngle());
-        }
+        StartCoroutine(AdjustTargetAngle());
     }
     IEnumerator AdjustTargetAngle(){
         {

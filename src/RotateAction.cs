@@ -88,16 +88,12 @@ public class RotateAction : MonoBehaviour {
         // A zero lastZ makes the next drag take its first sample as the baseline.
         lastZ = 0;
         float currentAngle = _trans.rotation.eulerAngles.y;
-        {
-            // Starts the ease whenever the release angle lies inside one of the four bands.
-            if((Mathf.Abs(currentAngle-90)>2||Mathf.Abs(currentAngle-270)>2)&&(currentAngle>60&&currentAngle<120)||(currentAngle>240&&currentAngle<300)){
-                shouldAutoMove = true;
-            }
+        // Starts the ease whenever the release angle lies inside one of the four bands.
+        if((Mathf.Abs(currentAngle-90)>2||Mathf.Abs(currentAngle-270)>2)&&(currentAngle>60&&currentAngle<120)||(currentAngle>240&&currentAngle<300)){
+            shouldAutoMove = true;
         }
-        {
-            if((Mathf.Abs(currentAngle-0)>2||Mathf.Abs(currentAngle-180)>2)&&(currentAngle>330||currentAngle<30)||(currentAngle>150&&currentAngle<210)){
-                shouldAutoMove = true;
-            }
+        if((Mathf.Abs(currentAngle-0)>2||Mathf.Abs(currentAngle-180)>2)&&(currentAngle>330||currentAngle<30)||(currentAngle>150&&currentAngle<210)){
+            shouldAutoMove = true;
         }
 		// Releasing stops the sound at once.
 		if (_audioSource.isPlaying) {

@@ -41,9 +41,7 @@ public class RotateCube : MonoBehaviour {
         _trans = transform;
     }
     private void OnMouseUp(){
-        {
-            StartCoroutine(AdjustAngle());
-        }
+        StartCoroutine(AdjustAngle());
     }
     IEnumerator AdjustAngle(){
         {
