@@ -11,13 +11,10 @@ public class ShowHidenRoad : MonoBehaviour, TriggerButtonReceiver
     CommonBasicCube[] cubes;
     int index;
     public int moveNums = 1;
-    Vector3 startPosition;
 
 	// Use this for initialization
 	void Start () {
         cubes = GetComponentsInChildren<CommonBasicCube>();
-
-        startPosition = transform.position;
 	}
 	
 	// Update is called once per frame
