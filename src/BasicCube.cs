@@ -187,7 +187,7 @@ public class BasicCube : MonoBehaviour
         }
         
 
-        Vector3 faceOffset = isTriangle ? new Vector3(0, 0, 0) : new Vector3(0, 0.5f, 0);
+        Vector3 faceOffset = isTriangle ? Vector3.zero : new Vector3(0, 0.5f, 0);
         Gizmos.DrawSphere(transform.position + faceOffset, sphereSize);
         
         Vector3 p1 = transform.position + (isTriangle ? new Vector3(0, 0, 0.5f) : new Vector3(0, 0.5f, 0.5f));

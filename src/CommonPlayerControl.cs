@@ -815,7 +815,7 @@ public class CommonPlayerControl : MonoBehaviour
 
             // The helper cube goes one step ahead of the character. It sits one unit higher when
             // the current cube is full, and at the same level when it is sloped.
-            Vector3 temp_pos = currentCube.transform.position + (currentBasicCube.isTriangle ? new Vector3(0, 0, 0) : new Vector3(0, 1, 0)) + playerDirection;
+            Vector3 temp_pos = currentCube.transform.position + (currentBasicCube.isTriangle ? Vector3.zero : Vector3.up) + playerDirection;
             this.tempCube = GameObject.Instantiate(magicCube, temp_pos, Quaternion.identity);
             this.tempCube.GetComponent<CommonBasicCube>().commonPlayerControl = this;
         }

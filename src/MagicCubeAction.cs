@@ -11,7 +11,7 @@ public class MagicCubeAction : MonoBehaviour
     void Start()
     {
         //检查下方是否存在道路方块，不存在则往下移动一格
-        Vector3 destVector3 = transform.position + new Vector3(0,-1,0);
+        Vector3 destVector3 = transform.position + Vector3.down;
         // Only active objects are found, so a hidden road cube below does not stop the fall.
         GameObject[] roadCubes = GameObject.FindGameObjectsWithTag("RoadCube");
         bool exist = false;
@@ -34,7 +34,7 @@ public class MagicCubeAction : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         Vector3 startPos = transform.position;
-        Vector3 endPos = startPos + new Vector3(0, -1, 0);
+        Vector3 endPos = startPos + Vector3.down;
         float time = 0f;
 
         while (true)

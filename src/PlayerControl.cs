@@ -214,7 +214,7 @@ public class PlayerControl : MonoBehaviour
 
                 if (movePass)
                 {
-                    Vector3 direction = new Vector3(0, 0, 1);
+                    Vector3 direction = Vector3.forward;
                     float deltaY = nextPosition.y - myPos.y;
                     Debug.Log("deltaY========="+deltaY);
                     // A height gap over 0.01 adds vertical motion so slopes are climbed or

@@ -32,7 +32,7 @@ public class StepOnMoveDown : MonoBehaviour, TriggerButtonReceiver
         yield return new WaitForSeconds(0.5f);
 
         Vector3 startPos = transform.position;
-        Vector3 endPos = transform.position + new Vector3(0, -1, 0);
+        Vector3 endPos = transform.position + Vector3.down;
 
         float time = 0;
 

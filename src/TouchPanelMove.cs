@@ -65,10 +65,10 @@ public class TouchPanelMove : MonoBehaviour
 		// it or sliding into it wins; zero means the block cannot move.
 		Vector3 []directions=
 		{
-			new Vector3(0,0,1),
-			new Vector3(0,0,-1),
-			new Vector3(-1,0,0),
-			new Vector3(1,0,0),
+			Vector3.forward,
+			Vector3.back,
+			Vector3.left,
+			Vector3.right,
 		};
 		for (int i = 0; i < directions.Length; i++) {
 			Vector3 direction = directions [i];

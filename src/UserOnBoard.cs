@@ -66,7 +66,7 @@ public class UserOnBoard : MonoBehaviour, OnMoveEndListener
         this.transform.parent = floatParent.transform;
  
         SimpleMoveAction move = this.GetComponent<SimpleMoveAction>();
-        move.direction = new Vector3(0, 0, -1);
+        move.direction = Vector3.back;
         // The deck moves 17 steps along -Z at double speed. Passing this as the listener makes
         // OnEnd run when the move finishes.
         move.moveNums = 17;
